@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+public enum ItemType
+{
+    Seed,
+    Weapon,
+    Misc
+}
+
+[Serializable]
+public class ItemAsset : Asset
+{
+    public string displayName;
+    public string description;
+    public Sprite icon;
+    public ItemType type;
+
+    public Stats stats = new();
+
+    public ItemAsset(string id) : base(id) { }
+}

@@ -1,0 +1,4 @@
+public class NationTileData
+{
+    public Province province;
+}

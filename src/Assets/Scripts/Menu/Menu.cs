@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Menu : MonoBehaviour
+{
+    public void Play()
+    {
+        SceneManager.LoadScene("World");
+    }
+
+    public void Quit()
+    {
+        Application.Quit();
+    }
+}
