@@ -5,7 +5,8 @@ public enum ItemType
 {
     Seed,
     Weapon,
-    Misc
+    Misc,
+    Resource
 }
 
 [Serializable]

@@ -8,7 +8,8 @@ public enum SpeciesTraitCategory
 {
     Physical,
     Mental,
-    Social
+    Social,
+    Body, Brain, Attitude, Chaos, DNA
 }
 
 

@@ -23,5 +23,11 @@ public static class SpeciesLibrary
             .Build();
 
         _species.Add(peanut);
+
+        var sheep = new SpeciesBuilder("sheep_species")
+            .SetName("Sheep")
+            .AddTrait("adult_age_3")
+            .Build();
+        _species.Add(sheep);
     }
 }

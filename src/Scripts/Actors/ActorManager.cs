@@ -42,7 +42,7 @@ public class ActorManager : MonoBehaviour
     
     private void Update()
     {
-        if (!Globals.IsActive) return;
+        if (!Globals.IsActive || !DebugMenu.TimeActive) return;
         float dt = Time.deltaTime;
         TickAllActors(dt);
         ApplyActorAddsAndRemoves();
@@ -60,7 +60,7 @@ public class ActorManager : MonoBehaviour
         for (int i = start; i < end; i++) {
             Actor a = _actors[i];
             a.Tick(dt * TICK_BATCHES); // compensate for less frequent ticks
-            if (a.IsDead) _actorsToRemove.Add(a);
+            if (a.IsDead && !_views.ContainsKey(a)) _actorsToRemove.Add(a); // a view fades out first, then removes it
         }
 
         tickIndex = (tickIndex + 1) % TICK_BATCHES;
@@ -180,10 +180,6 @@ public class ActorManager : MonoBehaviour
 {
     Egg egg = new Egg(speciesId, pos, 5, parent);
     _eggsToAdd.Add(egg);
-    var eggObj = new GameObject("Egg_" + speciesId);
-    eggObj.transform.position = pos;
-
-    egg.view = eggObj;
     return egg;
 }
 
@@ -200,6 +196,7 @@ public class ActorManager : MonoBehaviour
     foreach (var egg in _eggsToRemove)
     {
         Spawn(egg.speciesId, egg.position, isBaby: true, parent: egg.parent);
+        egg.DestroyView();
         _eggs.Remove(egg);
     }
     _eggsToRemove.Clear();

@@ -33,6 +33,12 @@ public class ActorBuilder
         return this;
     }
 
+    public ActorBuilder SetNameTemplate(string nametemplateid)
+    {
+        _asset.nametemplateid = nametemplateid;
+        return this;
+    }
+
     public ActorBuilder SetSpeciesID(string speciesid)
     {
         _asset.speciesAssetId = speciesid;

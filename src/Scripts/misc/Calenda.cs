@@ -43,7 +43,7 @@ public class Calenda : MonoBehaviour
 
     void Update()
     {
-        if (!Globals.IsActive)
+        if (!Globals.IsActive || !DebugMenu.TimeActive)
             return;
         dayTimer += Time.deltaTime * TimeScale;
 

@@ -52,6 +52,23 @@ public class NationManager : MonoBehaviour
         return nation;
     }
 
+    public Province EstablishProvince(Actor founder, Vector3 worldPos)
+    {
+        Vector3Int cell = NationGrid.Instance.WorldToNationCell(worldPos);
+        if (founder.province == null || NationGrid.Instance.IsClaimed(cell)) return null;
+
+        Nation nation = founder.province.nation;
+        founder.province.population.Remove(founder);
+
+        Province province = CreateProvince(nation, $"{nation.name} Province {nation.provinces.Count + 1}", founder);
+        NationGrid.Instance.ClaimTile(cell, province);
+        founder.province = province;
+        province.SpawnCampfire(cell);
+
+        Debug.Log($"Province founded: {province.name} by {founder.actorName}");
+        return province;
+    }
+
     private Province CreateProvince(Nation nation, string name, Actor founder)
     {
         Province p = new Province(nextProvinceId++, name, nation, founder);

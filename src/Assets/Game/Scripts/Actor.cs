@@ -122,7 +122,7 @@ public class Actor {
 			if (IsBaby && b.AdultOnly)
 				continue;
 
-			filtered.Add(b);
+			filtered.Add(b.Clone());
 		}
 
 		_aiController = new AIController(this, filtered);
@@ -229,6 +229,8 @@ public class Actor {
 				GiveBirth();
 			}
 		}
+
+		ApplyDailyNeedsEffects();
 	}
 
 	private void GrowUp() {
@@ -241,7 +243,7 @@ public class Actor {
 
 	private void GiveBirth() {
 		// Offspring is based on the mother (this) — same species
-		Actor baby = ActorManager.Instance.Spawn(asset.id, position, isBaby: true, mother: this);
+		Actor baby = ActorManager.Instance.Spawn(asset.id, position, isBaby: true, parent: this);
 
 		if (baby != null) {
 			children.Add(baby);

@@ -434,7 +434,7 @@ public class ActorDebugOverlay : MonoBehaviour {
 }
 
 	private void OnGUI() {
-		if (!debugMode || ActorManager.Instance == null) return;
+		if (!DebugMenu.ShowActorOverlay || ActorManager.Instance == null) return;
 
 		foreach (Actor actor in ActorManager.Instance.GetAllActors()) {
 			if (actor == null || actor.IsDead) continue;

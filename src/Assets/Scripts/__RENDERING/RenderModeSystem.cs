@@ -35,7 +35,7 @@ public class RenderModeSystem : MonoBehaviour
         if (cam == null) return;
         if (!testy) return;
 
-        if (cam.orthographicSize >= farModeZoom)
+        if (cam.orthographicSize >= farModeZoom && DebugMenu.FarRenderEnabled)
         {
             if (CurrentMode != GameRenderMode.FarMode)
                 SetMode(GameRenderMode.FarMode);

@@ -4,7 +4,8 @@ public enum GameState
 {
     Active,
     MainMenu,
-    Paused
+    Paused,
+    Inactive
 }
 
 public class Globals : MonoBehaviour

@@ -18,12 +18,15 @@ public static class ActorLibrary
             .SetSprite(Resources.Load<Sprite>("actors/human/human"))
             .SetSizeID("human_size")
             .SetSpeciesID("human_species")
+            .SetNameTemplate("human_names")
             .AddBehavior(new CoreBehavior { AdultOnly = false })
             .AddBehavior(new ReproduceBehavior { detectionRange = 6f, AdultOnly = true })
             .AddBehavior(new WanderBehavior { roamRadius = 5f, AdultOnly = false })
             .AddBehavior(new ShitFuckTree { detectionRange = 40f, AdultOnly = true }) // walk to tree
             .AddBehavior(new NationBehavior { AdultOnly = true }) // walk to empty work place
             .AddBehavior(new ResourceGatherBehavior { detectionRange = 40f, AdultOnly = true }) // gather resource when at work place
+            .AddBehavior(new BabyBehavior { AdultOnly = false })
+            .AddBehavior(new GuardMate { AdultOnly = true })
             .Build();
         _actors.Add(actor);
 
@@ -37,6 +40,7 @@ public static class ActorLibrary
             .SetSprite(Resources.Load<Sprite>("actors/peanut/Peanut_guy"))
             .SetSizeID("human_size")
             .SetSpeciesID("peanut_species")
+            .SetNameTemplate("peanut_names")
             .AddBehavior(new ReproduceBehavior { detectionRange = 6f, AdultOnly = true })
             .Build();
         _actors.Add(actor2);
@@ -51,6 +55,7 @@ public static class ActorLibrary
             .SetSprite(Resources.Load<Sprite>("actors/sheep/sheepy"))
             .SetSizeID("human_size")
             .SetSpeciesID("sheep_species")
+            .SetNameTemplate("sheep_names")
             .AddBehavior(new SheepBehavior { AdultOnly = false })
             .AddBehavior(new WanderBehavior { roamRadius = 5f, AdultOnly = false })
             .Build();

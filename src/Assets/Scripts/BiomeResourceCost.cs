@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class BiomeResourceCost
+{
+    public ItemAsset resource;
+    public int amount;
+}

@@ -1,0 +1,5 @@
+public enum GameRenderMode
+{
+    FarMode,
+    ShortMode
+}
