@@ -228,6 +228,8 @@ namespace UnityEngine
             foreach (var go in Engine.AllObjects().Where(g => g.activeInHierarchy))
                 foreach (var text in go.GetComponents<TMP_Text>())
                     if (text.enabled && !string.IsNullOrEmpty(text.text)) Out.WriteLine($"{go.name}: {text.text}");
+                foreach (var field in go.GetComponents<TMP_InputField>())
+                    if (field.enabled) Out.WriteLine($"{go.name}: [{field.text}]");
             foreach (var line in GUI.LastFrame) Out.WriteLine("gui " + line);
             Out.WriteLine("---");
         }

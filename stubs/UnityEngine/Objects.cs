@@ -26,7 +26,8 @@ namespace UnityEngine
     {
         internal bool destroyed;
         internal bool destroyQueued;
-        public string name { get; set; }
+        private string _name;
+        public virtual string name { get => _name; set => _name = value; }
         public HideFlags hideFlags { get; set; }
 
         public static bool operator ==(Object a, Object b)
@@ -193,7 +194,6 @@ namespace UnityEngine
 
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
-            c.name = name;
             components.Add(c);
             Engine.ComponentAdded(c);
             return c;
@@ -235,6 +235,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
+        public override string name { get => gameObject?.name; set { if (gameObject != null) gameObject.name = value; } }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
@@ -358,7 +359,7 @@ namespace UnityEngine
 
         internal RectTransform ReplaceWithRect()
         {
-            var rect = new RectTransform { gameObject = gameObject, name = name };
+            var rect = new RectTransform { gameObject = gameObject };
             rect._parent = _parent;
             rect.children = children;
             rect.localPosition = localPosition;
