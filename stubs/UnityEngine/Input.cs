@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's input. The device here is an input script of typed lines, played one frame at a time:
 //   wait N | key K | hold K | release K | type TEXT | mouse X Y | click [X Y | NAME] | rightdrag DX DY | scroll DY
 //   press NAME | hover NAME | unhover NAME | set NAME TEXT | screen        (# starts a comment)
+// NAME is an active object's name, or PARENT/NAME, with #N for the N-th so named.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -19,6 +20,7 @@ namespace UnityEngine
         UpArrow = 273, DownArrow, RightArrow, LeftArrow,
         F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
         RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306,
+        Mouse0 = 323, Mouse1, Mouse2,
     }
 
     public static class Input
@@ -122,11 +124,20 @@ namespace UnityEngine
                     break;
                 case "hold":
                     var holdKey = Key(arg);
-                    Frame(() => { Input.down.Add(holdKey); Input.held.Add(holdKey); });
+                    Frame(() =>
+                    {
+                        Input.down.Add(holdKey);
+                        Input.held.Add(holdKey);
+                        if (holdKey >= KeyCode.Mouse0) Input.mouseDown[holdKey - KeyCode.Mouse0] = Input.mouseHeld[holdKey - KeyCode.Mouse0] = true;
+                    });
                     break;
                 case "release":
                     var releaseKey = Key(arg);
-                    Frame(() => Input.held.Remove(releaseKey));
+                    Frame(() =>
+                    {
+                        Input.held.Remove(releaseKey);
+                        if (releaseKey >= KeyCode.Mouse0) Input.mouseUp[releaseKey - KeyCode.Mouse0] = !(Input.mouseHeld[releaseKey - KeyCode.Mouse0] = false);
+                    });
                     break;
                 case "type":
                     string text = arg.Replace("\\b", "\b");
@@ -204,7 +215,28 @@ namespace UnityEngine
             }
         }
 
-        private static GameObject Named(string name) => Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        private static GameObject Named(string name) => Named(name, g => true);
+
+        // NAME, or PARENT/NAME, with #N for the N-th active object so named
+        private static GameObject Named(string name, Func<GameObject, bool> wanted)
+        {
+            int index = 1;
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int n))
+            {
+                index = n;
+                name = name.Substring(0, hash);
+            }
+            string[] path = name.Split('/');
+            return Engine.AllObjects().Where(g => g.activeInHierarchy && OnPath(g.transform, path) && wanted(g)).Skip(index - 1).FirstOrDefault();
+        }
+
+        private static bool OnPath(Transform t, string[] path)
+        {
+            for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
+                if (t == null || t.gameObject.name != path[i]) return false;
+            return true;
+        }
 
         private static Vector3 ScreenPoint(GameObject target)
         {
@@ -215,8 +247,7 @@ namespace UnityEngine
 
         private static void Press(string name)
         {
-            var button = Engine.AllObjects().Where(g => g.name == name && g.activeInHierarchy)
-                .Select(g => g.GetComponent<UI.Button>()).FirstOrDefault(b => b != null && b.enabled);
+            var button = Named(name, g => g.GetComponent<UI.Button>() != null && g.GetComponent<UI.Button>().enabled)?.GetComponent<UI.Button>();
             if (button != null) button.onClick.Invoke();
             else GUI.pressed = name;
         }
@@ -226,10 +257,12 @@ namespace UnityEngine
         {
             Out.WriteLine($"--- screen (scene {Engine.ActiveScene}, frame {Time.frameCount}) ---");
             foreach (var go in Engine.AllObjects().Where(g => g.activeInHierarchy))
+            {
                 foreach (var text in go.GetComponents<TMP_Text>())
                     if (text.enabled && !string.IsNullOrEmpty(text.text)) Out.WriteLine($"{go.name}: {text.text}");
                 foreach (var field in go.GetComponents<TMP_InputField>())
                     if (field.enabled) Out.WriteLine($"{go.name}: [{field.text}]");
+            }
             foreach (var line in GUI.LastFrame) Out.WriteLine("gui " + line);
             Out.WriteLine("---");
         }
