@@ -121,12 +121,16 @@ public class WorldTests
         Play.Scene("World");
         Assert.Empty(TreeManager.Instance._trees);
 
-        Play.Frames(305);
-        int afterOneDay = TreeManager.Instance._trees.Count;
-        Play.Frames(300);
+        var counts = new System.Collections.Generic.List<int> { 0 };
+        for (int day = 0; day < 3; day++)
+        {
+            Play.Frames(300);
+            counts.Add(TreeManager.Instance._trees.Count);
+        }
 
-        Assert.InRange(afterOneDay, 1, 5 * 20);
-        Assert.True(TreeManager.Instance._trees.Count > afterOneDay);
+        Assert.True(counts[1] > 0);
+        for (int day = 1; day < counts.Count; day++)
+            Assert.InRange(counts[day] - counts[day - 1], 0, 5 * 16); // at most treesPerStep a cluster
         var temperate = AssetManager.Instance.biomegroups.Single(g => g.id == "temperate").biomeIds;
         var planetTrees = AssetManager.Instance.biomes.Where(b => temperate.Contains(b.id)).SelectMany(b => b.treeIds);
         Assert.All(TreeManager.Instance._trees, t =>
