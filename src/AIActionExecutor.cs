@@ -36,28 +36,26 @@ public static class AIActionExecutor
             return;
         }
 
-        if (!MoveTowards(actor, target, dt)) return;
+        bool arrived = MoveTowards(actor, target, dt);
 
         switch (intent.type)
         {
-            case AIIntentType.Sleep:
+            case AIIntentType.Talk:
+            case AIIntentType.Play:
+                // chatting on the way and running around both count
+                n.boredom = Mathf.Max(Needs.Min, n.boredom - dt * FUN_RATE);
+                break;
+            case AIIntentType.Sleep when arrived:
                 actor.sleeping = true;
                 actor.blackboard.Set("sleepTimer", 0f);
                 actor.blackboard.Set("sleepDaysRemaining", SLEEP_DAYS);
                 AIActivity.Set(actor, "sleeping");
                 break;
-            case AIIntentType.Eat:
+            case AIIntentType.Eat when arrived:
                 Eat(actor);
                 break;
-            case AIIntentType.Relax:
+            case AIIntentType.Relax when arrived:
                 n.stress = Mathf.Max(Needs.Min, n.stress - dt * RELAX_RATE);
-                break;
-            case AIIntentType.Talk:
-            case AIIntentType.Play:
-                n.boredom = Mathf.Max(Needs.Min, n.boredom - dt * FUN_RATE);
-                break;
-            case AIIntentType.Attack:
-                if (other != null) Attack(actor, other);
                 break;
         }
     }

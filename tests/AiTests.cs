@@ -40,6 +40,34 @@ public class AiTests
     }
 
     [Fact]
+    public void HungerBoredomAndCompanyLeadToEatingTalkingAndPlaying()
+    {
+        Play.Scene("World");
+        Actor baby = ActorManager.Instance.Spawn("human", Play.CellCenter(10, 30), isBaby: true);
+        Actor talker = Play.Spawn("human", Play.CellCenter(75, 30)); // out of the gatherers' sight of the food
+        Actor listener = Play.Spawn("human", talker.position + new Vector3(0.2f, 0f, 0f));
+        Actor player = Play.Spawn("human", Play.CellCenter(90, 50));
+        ResourceDropSpawner.Spawn(Wood, baby.position);
+        baby.needs.hunger = 80f;
+        talker.needs.boredom = 45f;
+        player.needs.boredom = 60f;
+
+        // food and company are looked for once a second: at this pace the first look reaches them
+        Calenda.SetTimeScale(10f);
+        Play.Frames(1);
+        Assert.Equal(AIIntentType.Eat, Intent(baby).type);
+        Assert.Empty(ResourceDropManager.Instance.GetAllDrops());
+        Assert.Equal(50f, baby.needs.hunger, 0);
+        Assert.Equal(AIIntentType.Talk, Intent(talker).type);
+        Assert.Same(listener, Intent(talker).targetActor);
+        Assert.True(talker.needs.boredom < 45f);
+        Assert.Equal(AIIntentType.Play, Intent(player).type);
+
+        Play.Frames(60);
+        Assert.True(player.needs.boredom < 60f);
+    }
+
+    [Fact]
     public void ATiredActorSleepsAtItsCampfireAndWakes()
     {
         Play.Scene("World");

@@ -65,7 +65,6 @@ namespace UnityEngine
         internal static List<string> drawing = new List<string>();
         public static IReadOnlyList<string> LastFrame { get; private set; } = new List<string>();
         internal static string pressed;
-        internal static bool pressConsumed;
 
         internal static void BeginFrame()
         {
@@ -87,7 +86,6 @@ namespace UnityEngine
         {
             if (pressed == null || text == null || pressed != text.Trim()) return false;
             pressed = null;
-            pressConsumed = true;
             return true;
         }
 

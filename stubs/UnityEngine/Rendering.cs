@@ -65,7 +65,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         private readonly Color[] pixels;
-        public int appliedCount { get; private set; }
 
         public Texture2D(int width, int height)
         {
@@ -80,8 +79,8 @@ namespace UnityEngine
         public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
         public void SetPixels(Color[] colors) => Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
         public Color[] GetPixels() => (Color[])pixels.Clone();
-        public void Apply() => appliedCount++;
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) => appliedCount++;
+        public void Apply() { }
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
     }
 
     public class Sprite : Object

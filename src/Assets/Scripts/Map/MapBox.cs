@@ -14,7 +14,8 @@ namespace MapGen
         public int planetScale = 5; // the map is width*planetScale by height*planetScale cells
         public Tilemap tilemap;
         public string planetType = "planet_greenrock";
-        public int biomePatches = 24;
+
+        private const int BiomePatches = 24;
 
         private BiomeAsset[,] _biomes;
 
@@ -46,9 +47,9 @@ namespace MapGen
             }
 
             // patches: every cell takes the biome of its nearest patch center
-            Vector2Int[] centers = new Vector2Int[biomePatches];
-            BiomeAsset[] patchBiomes = new BiomeAsset[biomePatches];
-            for (int i = 0; i < biomePatches; i++)
+            Vector2Int[] centers = new Vector2Int[BiomePatches];
+            BiomeAsset[] patchBiomes = new BiomeAsset[BiomePatches];
+            for (int i = 0; i < BiomePatches; i++)
             {
                 centers[i] = new Vector2Int(Random.Range(0, w), Random.Range(0, h));
                 patchBiomes[i] = biomes[i % biomes.Count];
@@ -62,7 +63,7 @@ namespace MapGen
                 {
                     int nearest = 0;
                     int best = int.MaxValue;
-                    for (int i = 0; i < biomePatches; i++)
+                    for (int i = 0; i < BiomePatches; i++)
                     {
                         int dx = centers[i].x - x, dy = centers[i].y - y;
                         if (dx * dx + dy * dy < best)
