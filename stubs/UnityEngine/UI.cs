@@ -13,7 +13,6 @@ namespace UnityEngine.Events
     {
         private readonly List<Action> listeners = new List<Action>();
         public void AddListener(Action call) => listeners.Add(call);
-        public void RemoveListener(Action call) => listeners.Remove(call);
         public void Invoke() { foreach (var l in listeners.ToList()) l(); }
     }
 
@@ -21,7 +20,6 @@ namespace UnityEngine.Events
     {
         private readonly List<Action<T0>> listeners = new List<Action<T0>>();
         public void AddListener(Action<T0> call) => listeners.Add(call);
-        public void RemoveListener(Action<T0> call) => listeners.Remove(call);
         public void Invoke(T0 arg) { foreach (var l in listeners.ToList()) l(arg); }
     }
 }
@@ -151,7 +149,6 @@ namespace UnityEngine.Tilemaps
 
         public bool HasTile(Vector3Int position) => tiles.ContainsKey(position);
         public TileBase GetTile(Vector3Int position) => tiles.TryGetValue(position, out var t) ? t : null;
-        public T GetTile<T>(Vector3Int position) where T : TileBase => GetTile(position) as T;
 
         public void SetTile(Vector3Int position, TileBase tile)
         {
