@@ -41,10 +41,7 @@ public class DebugTests
         Actor actor = Play.Spawn("human", Play.CellCenter(50, 30));
 
         Play.Script("key F4; press Time System");
-        Vector3 standing = actor.position;
-        Play.Frames(400);
-        Assert.Equal(standing, actor.position);
-        Assert.Contains("Date: 1st of Gecko", Play.Screen());
+        Vector3 standing = Play.StandsStill(actor);
 
         Play.Script("press Far Render System; scroll -5; wait 30");
         Assert.Equal(GameRenderMode.ShortMode, RenderModeSystem.Instance.CurrentMode);

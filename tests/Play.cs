@@ -64,6 +64,16 @@ public static class Play
         return actor;
     }
 
+    // 400 frames in which neither the actor nor the calendar moves
+    public static Vector3 StandsStill(Actor actor)
+    {
+        Vector3 standing = actor.position;
+        Frames(400);
+        Assert.Equal(standing, actor.position);
+        Assert.Contains("Date: 1st of Gecko", Screen());
+        return standing;
+    }
+
     public static List<Actor> Actors => ActorManager.Instance.GetAllActors().ToList();
 
     public static Vector3 CellCenter(int x, int y) => new Vector3(x + 0.5f, y + 0.5f, 0f);

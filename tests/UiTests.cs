@@ -153,10 +153,7 @@ public class UiTests
         Actor actor = Play.Spawn("human", Play.CellCenter(50, 30));
 
         Play.Script("key Escape; wait 1");
-        Vector3 standing = actor.position;
-        Play.Frames(400);
-        Assert.Equal(standing, actor.position);
-        Assert.Contains("Date: 1st of Gecko", Play.Screen());
+        Vector3 standing = Play.StandsStill(actor);
         Assert.True(Windows.Instance.IsOpen("exit"));
 
         Play.Script("press exit/Panel/Close; wait 400");
