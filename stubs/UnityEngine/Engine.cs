@@ -28,7 +28,8 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
-        internal static IEnumerable<GameObject> AllObjects() => objects.Where(o => !o.destroyed).ToList();
+        // read-only lookups walk the live list: none of them creates or destroys objects while walking
+        internal static IEnumerable<GameObject> AllObjects() => objects.Where(o => !o.destroyed);
 
         internal static int Register(GameObject go)
         {
