@@ -25,6 +25,7 @@ public class GuardMate : AIBehavior
             {
                 type = AIIntentType.Attack,
                 target = threat.position,
+                targetActor = threat,
                 priority = 9f
             };
         }

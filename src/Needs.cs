@@ -24,6 +24,6 @@ public class Needs
     public List<(string name, float value)> GetAll() => new List<(string, float)>
     {
         ("stress", stress), ("hunger", hunger), ("fatigue", fatigue),
-        ("fear", fear), ("boredom", boredom), ("lust", lust)
+        ("fear", fear), ("boredom", boredom), ("hornyness", lust)
     };
 }

@@ -126,6 +126,23 @@ public class AiTests
     }
 
     [Fact]
+    public void AGuardHitsTheThreatBesideItsMate()
+    {
+        Play.Scene("World");
+        Actor father = Play.Spawn("human", Play.CellCenter(46, 30), Gender.Male);
+        Actor mother = Play.Spawn("human", Play.CellCenter(50, 30), Gender.Female);
+        father.blackboard.Set("mate", mother);
+        mother.blackboard.Set("mate", father);
+        Actor peanut = Play.Spawn("peanut", mother.position + new Vector3(1f, 0f, 0f));
+
+        Play.Frames(3);
+        Assert.Equal(AIIntentType.Attack, Intent(father).type);
+        Assert.Same(peanut, Intent(father).targetActor);
+        Play.Until(() => father.GetLastAttackTime(peanut) > 0f, 300);
+        Assert.True(peanut.currentHealth < 50);
+    }
+
+    [Fact]
     public void APeanutLaysAnEggThatHatchesAfterFiveMonthsAndTheBabyGrowsUp()
     {
         Play.Scene("World");

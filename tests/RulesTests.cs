@@ -37,6 +37,8 @@ public class RulesTests
         Assert.Equal("Grinding Fatigue", emotion.CurrentEmotion);
         emotion.UpdateEmotion(new Needs { hunger = 50f, boredom = 20f });
         Assert.Equal("Gnawing Voracity", emotion.CurrentEmotion);
+        emotion.UpdateEmotion(new Needs { lust = 90f });
+        Assert.Equal("Overwhelming Crave", emotion.CurrentEmotion);
     }
 
     [Fact]

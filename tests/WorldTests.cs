@@ -165,30 +165,33 @@ public class WorldTests
     }
 
     [Fact]
-    public void ZoomedOutTheFarViewShowsAndZoomedInTheMapTreesActorsAndStarsShow()
+    public void ZoomedOutTheFarViewAndStarsShowAndZoomedInTheMapTreesAndActorsShow()
     {
         Play.Scene("World");
         Play.Spawn("human", Play.CellCenter(50, 30));
         Play.Frames(305);
         GameObject trees = GameObject.Find("Trees");
-        GameObject stars = GameObject.Find("SpaceBackground_Root");
+        GameObject stars = Camera.main.transform.Find("SpaceBackground_Root").gameObject;
 
         Assert.Equal(GameRenderMode.ShortMode, RenderModeSystem.Instance.CurrentMode);
         Assert.True(MapBox.instance.tilemap.GetComponent<TilemapRenderer>().enabled);
         Assert.False(GameObject.Find("FarView").GetComponent<SpriteRenderer>().enabled);
         Assert.NotNull(GameObject.Find("Human"));
-        Assert.True(trees.activeSelf && stars.activeSelf);
+        Assert.True(trees.activeSelf);
+        Assert.False(stars.activeSelf);
 
         Play.Script("scroll -5; wait 30");
         Assert.Equal(GameRenderMode.FarMode, RenderModeSystem.Instance.CurrentMode);
         Assert.False(MapBox.instance.tilemap.GetComponent<TilemapRenderer>().enabled);
         Assert.True(GameObject.Find("FarView").GetComponent<SpriteRenderer>().enabled);
         Assert.Null(GameObject.Find("Human"));
-        Assert.False(trees.activeSelf || stars.activeSelf);
+        Assert.False(trees.activeSelf);
+        Assert.True(stars.activeSelf);
 
         Play.Script("scroll 5; wait 30");
         Assert.Equal(GameRenderMode.ShortMode, RenderModeSystem.Instance.CurrentMode);
         Assert.NotNull(GameObject.Find("Human"));
-        Assert.True(trees.activeSelf && stars.activeSelf);
+        Assert.True(trees.activeSelf);
+        Assert.False(stars.activeSelf);
     }
 }

@@ -206,7 +206,7 @@ public class Spacey : MonoBehaviour
     {
         _container.transform.position = transform.position + transform.forward * 20f;
 
-        bool wantActive = RenderModeSystem.Instance.CurrentMode == GameRenderMode.ShortMode;
+        bool wantActive = RenderModeSystem.Instance.CurrentMode != GameRenderMode.ShortMode;
         if (_container.activeSelf != wantActive)
             _container.SetActive(wantActive);
     }
