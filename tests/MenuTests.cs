@@ -49,7 +49,8 @@ public class MenuTests
         PastIntro();
         string name = "verse" + System.Guid.NewGuid().ToString("N");
 
-        string screen = Play.Script($"type 12; type 39; key Backspace; type 4; screen; set VerseName {name}; press MakeVerse");
+        // the name's digits and backspaces go into the focused name field, not into the seed
+        string screen = Play.Script($"type 12; type 39; key Backspace; click VerseName; type {name}2b; key Backspace; key Backspace; click Digit4; type 4; screen; press MakeVerse");
 
         Assert.Contains("ReadyText: Seed ready", screen);
         string json = File.ReadAllText(Path.Combine(Verses.VersesRootPath, name, "verse.json"));

@@ -20,7 +20,7 @@ public static class Play
         Application.dataPath = Path.Combine(RuntimeDir, "Game_Data");
     }
 
-    public static void Scene(string name)
+    public static void Scene(string name, Action beforeStart = null)
     {
         Engine.Reset();
         UnityEngine.Random.InitState(7);
@@ -33,6 +33,7 @@ public static class Play
         ((HashSet<Type>)typeof(DebugMenu).GetField("_disabledBehaviors", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         Scenes.Register();
         Engine.LoadScene(name);
+        beforeStart?.Invoke();
         Engine.Step();
     }
 

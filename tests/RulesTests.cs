@@ -58,6 +58,12 @@ public class RulesTests
         Assert.False(species.HasTrait("sex"));
         Assert.Equal(new[] { "adult_immediate", "egg" }, species.asset.traitIds.OrderBy(t => t));
 
+        // an asset listing two opposites keeps the first of them
+        species.asset.traitIds.AddRange(new[] { "hivemind", "freethinker" });
+        species.RebuildTraits();
+        Assert.True(species.HasTrait("hivemind"));
+        Assert.Equal(new[] { "adult_immediate", "egg", "hivemind" }, species.asset.traitIds.OrderBy(t => t));
+
         Assert.Same(species, SpeciesManager.Instance.GetOrCreate("human_species"));
         Assert.Contains(actor, species.members);
         Assert.Null(SpeciesManager.Instance.GetOrCreate("no_such_species"));

@@ -138,6 +138,11 @@ public class WorldTests
             Assert.True(MapBox.instance.tilemap.HasTile(t.Key));
             Assert.Contains(t.Value.asset.id, planetTrees);
         });
+
+        // a biome with no trees gets no clusters, and the others still grow
+        Play.Scene("World", () => AssetManager.Instance.biomes.Single(b => b.id == "sand").treeIds = new string[0]);
+        Assert.DoesNotContain("Exception", Play.Script("wait 300"));
+        Assert.NotEmpty(TreeManager.Instance._trees);
     }
 
     [Fact]

@@ -150,12 +150,14 @@ namespace UnityEngine
                 case "click":
                     Frame(() =>
                     {
+                        TMP_InputField.focused = null;
                         if (args.Length == 2 && float.TryParse(args[0], NumberStyles.Float, CultureInfo.InvariantCulture, out _)) Input.mousePosition = new Vector3(Num(args[0]), Num(args[1]), 0);
                         else if (arg.Length > 0)
                         {
                             var target = Named(arg);
                             if (target == null) { Out.WriteLine($"click: no active object named '{arg}'"); return; }
                             Input.mousePosition = ScreenPoint(target);
+                            TMP_InputField.focused = target.GetComponent<TMP_InputField>();
                         }
                         Input.mouseDown[0] = Input.mouseHeld[0] = true;
                     });

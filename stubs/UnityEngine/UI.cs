@@ -114,6 +114,17 @@ namespace TMPro
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();
 
+        // The field the last click landed on has the focus and takes the typed text, as in Unity.
+        internal static TMP_InputField focused;
+        public bool isFocused => focused == this;
+
+        void Update()
+        {
+            if (!isFocused) return;
+            foreach (char c in Input.inputString)
+                text = c == '\b' ? (text.Length > 0 ? text.Substring(0, text.Length - 1) : text) : text + c;
+        }
+
         // Setting the text raises onValueChanged, as Unity's does.
         public string text
         {

@@ -110,7 +110,7 @@ public class Nature : MonoBehaviour
                 Vector3Int center = new Vector3Int(cx, cy, 0);
 
                 BiomeAsset biome = map.GetBiomeAtCell(center);
-                if (biome == null) continue;
+                if (biome == null || biome.treeIds == null || biome.treeIds.Length == 0) continue;
 
                 int clusterRadius = UnityEngine.Random.Range(minR, maxR + 1);
 

@@ -36,7 +36,7 @@ public class VerseSeedInput : MonoBehaviour
 
     void Update()
     {
-        string typed = Input.inputString;
+        string typed = verseNameInput != null && verseNameInput.isFocused ? "" : Input.inputString;
 
         foreach (char c in typed)
         {

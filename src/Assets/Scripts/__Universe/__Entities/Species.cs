@@ -90,7 +90,8 @@ public class Species
     private void ResolveOpposites()
     {
         foreach (var trait in traits.ToList())
-            ResolveOpposites(trait);
+            if (traits.Contains(trait))
+                ResolveOpposites(trait);
     }
 
     private void ResolveOpposites(SpeciesTraitAsset addedTrait)
