@@ -123,8 +123,7 @@ namespace UnityEngine
         // A focused text field: what the script types goes into it.
         public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options)
         {
-            foreach (char c in Input.inputString)
-                text = c == '\b' ? (text.Length > 0 ? text.Substring(0, text.Length - 1) : text) : text + c;
+            text = Input.TypedInto(text);
             GUI.drawing.Add($"field: {text}");
             return text;
         }

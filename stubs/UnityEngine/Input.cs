@@ -36,6 +36,14 @@ namespace UnityEngine
         public static Vector2 mouseScrollDelta { get; internal set; }
         public static string inputString { get; internal set; } = "";
 
+        // A focused text field's text after this frame's typing (backspace drops the last character).
+        internal static string TypedInto(string text)
+        {
+            foreach (char c in inputString)
+                text = c == '\b' ? (text.Length > 0 ? text.Substring(0, text.Length - 1) : text) : text + c;
+            return text;
+        }
+
         public static bool anyKeyDown => down.Count > 0 || mouseDown.Any(b => b);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKey(KeyCode key) => held.Contains(key);

@@ -120,9 +120,7 @@ namespace TMPro
 
         void Update()
         {
-            if (!isFocused) return;
-            foreach (char c in Input.inputString)
-                text = c == '\b' ? (text.Length > 0 ? text.Substring(0, text.Length - 1) : text) : text + c;
+            if (isFocused) text = Input.TypedInto(text);
         }
 
         // Setting the text raises onValueChanged, as Unity's does.
