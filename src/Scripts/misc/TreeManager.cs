@@ -45,8 +45,7 @@ public class TreeManager : MonoBehaviour
         if (!asset.bigSprite)
         {
             // Default 16x16 sprite scaling
-            float desiredShadowScaleMultiplier = 16f / 1;
-            go.transform.localScale = Vector3.one * desiredShadowScaleMultiplier;
+            go.transform.localScale = Vector3.one * 16f;
         }
         
         Vector2Int bucketPos = GetBucket(cellPos);

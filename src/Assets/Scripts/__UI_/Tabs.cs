@@ -87,19 +87,19 @@ public class Tabs : MonoBehaviour
             if (button == null) continue;
 
             // Set icon
-            var buttonImages = button.GetComponentInChildren<Image>();
-            var buttonButtons = button.GetComponentInChildren<Button>();
+            var buttonImage = button.GetComponentInChildren<Image>();
+            var clickButton = button.GetComponentInChildren<Button>();
 
-            if (buttonImages != null)
+            if (buttonImage != null)
             {
-                if (buttonImages != null && tab.icon != null)
-                    buttonImages.sprite = tab.icon;
+                if (tab.icon != null)
+                    buttonImage.sprite = tab.icon;
 
                 // Hook up click
-                if (buttonButtons != null)
+                if (clickButton != null)
                 {
                     int index = _tabContainers.Count - 1;
-                    buttonButtons.onClick.AddListener(() =>
+                    clickButton.onClick.AddListener(() =>
                     {
                         // If user clicks the SAME tab we are already on, just close it
                         if (_currentTabIndex == index && _isOpen)

@@ -68,18 +68,18 @@ public class DebugMenu : MonoBehaviour
         if (!_isOpen) return;
         InitStyles();
 
-        _windowRect = GUILayout.Window(99, _windowRect, DrawWindow, $" Bramwick is fat!", _windowStyle);
+        _windowRect = GUILayout.Window(99, _windowRect, DrawWindow, " Bramwick is fat!", _windowStyle);
     }
 
     private void InitStyles()
     {
         if (_headerStyle != null) return;
 
-        Texture2D whiteTex = CreateTexture(2, 2, new Color(0.1f, 0.1f, 0.1f, 0.98f));
+        Texture2D backgroundTex = CreateTexture(2, 2, new Color(0.1f, 0.1f, 0.1f, 0.98f));
         _windowStyle = new GUIStyle(GUI.skin.window);
         _windowStyle.normal.background = _windowStyle.onNormal.background =
         _windowStyle.focused.background = _windowStyle.onFocused.background =
-        _windowStyle.active.background = _windowStyle.onActive.background = whiteTex;
+        _windowStyle.active.background = _windowStyle.onActive.background = backgroundTex;
         _windowStyle.normal.textColor = Color.cyan;
         _windowStyle.fontSize = 20;
 

@@ -8,7 +8,7 @@ public static class ActorLibrary
 
     public static void RegisterActors()
     {
-        var actor = new ActorBuilder("human")
+        var human = new ActorBuilder("human")
             .SetName("Human")
             .SetStat("health", 50)
             .SetStat("speed", 2f)
@@ -28,9 +28,9 @@ public static class ActorLibrary
             .AddBehavior(new BabyBehavior { AdultOnly = false })
             .AddBehavior(new GuardMate { AdultOnly = true })
             .Build();
-        _actors.Add(actor);
+        _actors.Add(human);
 
-        var actor2 = new ActorBuilder("peanut")
+        var peanut = new ActorBuilder("peanut")
             .SetName("Peanut")
             .SetStat("health", 50)
             .SetStat("speed", 2f)
@@ -43,7 +43,7 @@ public static class ActorLibrary
             .SetNameTemplate("peanut_names")
             .AddBehavior(new ReproduceBehavior { detectionRange = 6f, AdultOnly = true })
             .Build();
-        _actors.Add(actor2);
+        _actors.Add(peanut);
 
         var sheep = new ActorBuilder("sheep")
             .SetName("Sheep")

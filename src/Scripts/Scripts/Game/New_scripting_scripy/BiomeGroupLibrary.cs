@@ -9,17 +9,17 @@ public static class BiomeGroupLibrary
     public static void RegisterBiomeGroups()
     {
 
-        var group1 = new BiomeGroupBuilder("temperate")
+        var temperate = new BiomeGroupBuilder("temperate")
             .AddBiomeId("grass")
             .AddBiomeId("sand")
             .Build();
-        _biomegroups.Add(group1);
+        _biomegroups.Add(temperate);
 
-        var group2 = new BiomeGroupBuilder("desert")
+        var desert = new BiomeGroupBuilder("desert")
             .AddBiomeId("sand")
             .AddBiomeId("rock")
             .Build();
-        _biomegroups.Add(group2);
+        _biomegroups.Add(desert);
 
     }
 
