@@ -48,10 +48,9 @@ public class ShitFuckTree : AIBehavior
             target.currentChopper = actor;
             AIActivity.Set(actor, "chopping a tree");
 
-            float lastChopTimer = 0f;
-            actor.blackboard.TryGet<float>("lastChopTimer", out lastChopTimer);
+            actor.blackboard.TryGet("lastChopTimer", out float lastChopTimer);
 
-            float fatigueMod = Mathf.Lerp(1f, 0.4f, n.fatigue / 100f);
+            float fatigueMod = Mathf.Lerp(1f, 0.4f, n.fatigue / Needs.Max);
             lastChopTimer += dt * fatigueMod;
 
             if (lastChopTimer >= chopCooldown)
@@ -59,7 +58,7 @@ public class ShitFuckTree : AIBehavior
                 ChopTree(target);
                 n.hunger = Mathf.Max(0f, n.hunger - 1.5f);
                 n.stress = Mathf.Max(0f, n.stress - 0.5f);
-                n.fatigue = Mathf.Min(100f, n.fatigue + 1f);
+                n.fatigue = Mathf.Min(Needs.Max, n.fatigue + 1f);
                 lastChopTimer = 0f;
             }
 

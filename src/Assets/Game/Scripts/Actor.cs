@@ -193,7 +193,7 @@ public class Actor {
 		}
 
 		// aging
-		float yearsPerDay = 1f / (Calenda.Months.Length * 15);
+		float yearsPerDay = 1f / (Calenda.Months.Length * Calenda.DaysPerMonth);
 		Age += yearsPerDay;
 		
 		// determine adulthood based on species traits
@@ -222,7 +222,7 @@ public class Actor {
 
 		// pregnancy progression
 		if (IsPregnant) {
-			PregnancyMonths += 0.06666667f; // advance 1/15 of a month per day
+			PregnancyMonths += 1f / Calenda.DaysPerMonth; // advance 1/15 of a month per day
 			
 			if (PregnancyMonths >= PregnancyLengthMonths) {
 				// give birth
