@@ -7,7 +7,6 @@ public class GuardMate : AIBehavior
     public float innerComfortRadius = 1.2f;
     public float threatDetectionRadius = 4.5f;
     public float circleSpeed = 0.6f;
-    public GuardMate() : base() { }
 
     public override AIIntent? ProposeIntent(Actor actor, float dt)
     {

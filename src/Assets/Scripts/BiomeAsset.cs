@@ -7,7 +7,7 @@ using UnityEngine.Tilemaps;
 [Serializable]
 public class BiomeAsset : Asset
 {
-    public List<UnityEngine.Sprite> tileSprites = new();
+    public List<Sprite> tileSprites = new();
     public string[] treeIds;
 
     public Color FarColor => HexToColor(farColorHex);

@@ -15,9 +15,9 @@ public class ActorManager : MonoBehaviour
     private readonly List<Actor> _actorsToAdd = new();
     private readonly List<Actor> _actorsToRemove = new();
     private readonly Dictionary<Actor, ActorView> _views = new();
-    private readonly System.Collections.Generic.List<Egg> _eggs = new System.Collections.Generic.List<Egg>();
-    private readonly System.Collections.Generic.List<Egg> _eggsToAdd = new System.Collections.Generic.List<Egg>();
-    private readonly System.Collections.Generic.List<Egg> _eggsToRemove = new System.Collections.Generic.List<Egg>();
+    private readonly List<Egg> _eggs = new();
+    private readonly List<Egg> _eggsToAdd = new();
+    private readonly List<Egg> _eggsToRemove = new();
 
     public static ActorManager Instance { get; private set; }
 

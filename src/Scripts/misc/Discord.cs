@@ -69,8 +69,8 @@ public class Discord : MonoBehaviour
                 provinceCount += nation.provinces.Count;
         }
 
-        string planetType = MapGen.MapBox.instance != null
-            ? MapGen.MapBox.instance.planetType
+        string planetType = MapBox.instance != null
+            ? MapBox.instance.planetType
             : "Unknown World";
 
         var planetAsset = AssetManager.Instance.planets.FirstOrDefault(p => p.id == planetType);

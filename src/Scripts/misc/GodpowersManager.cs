@@ -68,11 +68,10 @@ public class GodpowersManager : MonoBehaviour
         if (cam == null) return;
 
         Vector3 mousePos = cam.ScreenToWorldPoint(Input.mousePosition);
-        MapBox map = MapGen.MapBox.instance;
+        MapBox map = MapBox.instance;
         if (map == null) return;
 
-        Vector3Int cell;
-        TileBase tile = map.GetTileAtWorldPosition(mousePos, out cell);
+        TileBase tile = map.GetTileAtWorldPosition(mousePos, out Vector3Int cell);
         if (tile != null) OnTileClicked(cell, tile);
     }
 

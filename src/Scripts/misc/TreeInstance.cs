@@ -7,7 +7,7 @@ public class TreeInstance
     public int health;
 
     public Vector3 Position;
-    public Vector3Int CellPosition; // <--- store the cell
+    public Vector3Int CellPosition;
 
     private Coroutine _shakeCoroutine;
 
@@ -23,7 +23,7 @@ public class TreeInstance
 
         health = hp;
         Position = go.transform.position;
-        CellPosition = cellPos;      // <--- store cell
+        CellPosition = cellPos;
         currentChopper = null;
 
     }

@@ -40,12 +40,11 @@ public class Tooltips : MonoBehaviour
             return;
 
         // Move the tooltip to follow the mouse
-        Vector2 anchoredPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(
             tooltipCanvas.transform as RectTransform,
             Input.mousePosition,
             tooltipCanvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : tooltipCanvas.worldCamera,
-            out anchoredPos
+            out Vector2 anchoredPos
         );
 
         tooltipPanel.localPosition = anchoredPos + offset;

@@ -22,7 +22,7 @@ public class Species
         creationMonthIndex = Calenda.MonthIndex;
         creationDay = Calenda.Day;
 
-        currentEra = asset.hasEras ? Era.Stone : Era.Stone;
+        currentEra = Era.Stone;
 
         RebuildTraits();
     }
