@@ -152,8 +152,12 @@ public class AiTests
         GameObject egg = GameObject.Find("Egg_peanut");
         Assert.NotNull(egg);
         Assert.Equal(0f, peanut.needs.lust, 1);
+        Play.Script("scroll -5; wait 30");
+        Assert.False(egg.activeSelf, "the egg hides in far mode");
+        Play.Script("scroll 5; wait 30");
+        Assert.True(egg.activeSelf);
 
-        Calenda.SetTimeScale(500f); // a day a frame
+        Calenda.SetTimeScale(500f); // five days in three frames
         Play.Until(() => Play.Actors.Any(a => a.IsBaby), 15 * 8);
         Assert.InRange(Calenda.MonthIndex, 5, 6);
         Actor baby = Play.Actors.Single(a => a.IsBaby);
@@ -215,12 +219,17 @@ public class AiTests
         Calenda.SetTimeScale(5f);
         Play.Script("key F4; press DEBUG; press Run NationBehavior; press CLEAR TREES; key F4");
         StopTreeGrowth(); // only the tree put here stands near the worker
-        Actor worker = Play.Spawn("human", Play.CellCenter(50, 30));
         var cell = new Vector3Int(53, 30, 0);
         TreeManager.Instance.SpawnTree(AssetManager.Instance.trees.Single(t => t.id == "wisp"), cell, MapGen.MapBox.instance.tilemap, null);
         TreeInstance tree = TreeManager.Instance._trees[cell];
+        TreeManager.Instance.DamageTree(cell, 1, tree);
+        Play.Frames(5);
+        TreeManager.Instance.DamageTree(cell, 1, tree); // shaken again while it shakes
+        Play.Frames(30);
+        Assert.Equal(tree.Position, tree.gameObject.transform.position);
+        Actor worker = Play.Spawn("human", Play.CellCenter(50, 30));
 
-        Play.Until(() => tree.health < 40, 600);
+        Play.Until(() => tree.health < 38, 600);
         Play.Until(() => !TreeManager.Instance._trees.ContainsKey(cell), 3000);
         Assert.Equal(15, ResourceDropManager.Instance.GetAllDrops().Count + worker.inventory.GetCount(Wood));
 

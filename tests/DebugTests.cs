@@ -30,6 +30,10 @@ public class DebugTests
         screen = Play.Script("press CONSOLE; type hello; press SEND; screen");
         Assert.Contains("gui [Log] Initialized", screen);
         Assert.Contains("gui [Log] > hello", screen);
+        for (int i = 0; i < 500; i++) Debug.Log($"line {i}");
+        screen = Play.Script("wait 1; screen");
+        Assert.DoesNotContain("gui [Log] Initialized", screen);
+        Assert.Contains("gui [Log] line 499", screen);
 
         Assert.DoesNotContain("gui", Play.Script("key F4; screen"));
     }

@@ -30,6 +30,11 @@ public class RulesTests
         Assert.Equal(0f, actor.needs.fear);
         Assert.Equal("Utter Collapse", actor.emotion.CurrentEmotion);
 
+        Actor peanut = Play.Spawn("peanut", Play.CellCenter(40, 30));
+        float fatigue = peanut.needs.fatigue;
+        Play.Frames(180);
+        Assert.Equal(fatigue + 0.3f, peanut.needs.fatigue, 2); // 0.1 a second of game time, whatever the think interval
+
         var emotion = new EmotionState();
         emotion.UpdateEmotion(new Needs());
         Assert.Equal("Calm", emotion.CurrentEmotion);

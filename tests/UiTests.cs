@@ -54,6 +54,13 @@ public class UiTests
         Assert.Equal(0f, button.rotation.eulerAngles.z, 1);
     }
 
+    private static Color ColourOf(GameObject view)
+    {
+        var block = new MaterialPropertyBlock();
+        view.GetComponent<SpriteRenderer>().GetPropertyBlock(block);
+        return block.GetColor(Shader.PropertyToID("_Color"));
+    }
+
     private static Actor StandingHuman()
     {
         Play.Scene("World");
@@ -139,6 +146,13 @@ public class UiTests
         Assert.Contains($"TooltipTitle: {actor.actorName}", screen);
         Assert.Contains("HP: 50/50", screen);
         Assert.DoesNotContain("TooltipTitle", Play.Script("mouse 10 10; screen"));
+
+        DebugMenu.TimeActive = true; // the views are updated each frame while time runs
+        Play.Script($"mouse {onActor.x} {onActor.y}; wait 2");
+        Assert.Equal(Color.yellow, ColourOf(GameObject.Find("Human")));
+        Play.Script("mouse 10 10; wait 2");
+        Assert.Equal(Color.white, ColourOf(GameObject.Find("Human")));
+        DebugMenu.TimeActive = false;
 
         actor.AddItem(AssetManager.Instance.items.Single(i => i.id == "wood"), 2);
         screen = Play.Script($"mouse {onActor.x} {onActor.y}; click; wait 1; hover Wood; screen");

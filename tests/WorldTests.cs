@@ -113,6 +113,11 @@ public class WorldTests
         screen = Play.Screen();
         Assert.Contains("Date: 1st of Gecko", screen);
         Assert.Contains("Year: 2", screen);
+
+        Calenda.SetTimeScale(500f); // 25 s of game time in three frames
+        Play.Frames(3);
+        Assert.InRange(Calenda.Day, 5, 6);
+        Assert.InRange(Calenda.DayProgress, 0f, 1f);
     }
 
     [Fact]

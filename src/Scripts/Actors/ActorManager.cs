@@ -81,6 +81,8 @@ public class ActorManager : MonoBehaviour
             }
             _actorsToRemove.Clear();
         }
+        _eggs.AddRange(_eggsToAdd); // an egg shows from the frame it is laid, not the next month
+        _eggsToAdd.Clear();
         actorCount = _actors.Count;
     }
 

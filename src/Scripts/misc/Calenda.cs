@@ -47,7 +47,7 @@ public class Calenda : MonoBehaviour
             return;
         dayTimer += Time.deltaTime * TimeScale;
 
-        if (dayTimer >= SecondsPerDay)
+        while (dayTimer >= SecondsPerDay)
         {
             dayTimer -= SecondsPerDay;
             AdvanceDay();

@@ -59,7 +59,7 @@ public class TreeManager : MonoBehaviour
 
     private Vector2Int GetBucket(Vector3Int cellPos)
     {
-        return new Vector2Int(cellPos.x / bucketSize, cellPos.y / bucketSize);
+        return new Vector2Int(Mathf.FloorToInt((float)cellPos.x / bucketSize), Mathf.FloorToInt((float)cellPos.y / bucketSize));
     }
 
     public TreeInstance FindNearestTree(Actor actor, float detectionRange)

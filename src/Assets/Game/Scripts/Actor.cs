@@ -145,9 +145,10 @@ public class Actor {
 		thinkTimer -= scaledDelta;
 
 		if (thinkTimer <= 0f) {
+			float thinkDelta = THINK_INTERVAL - thinkTimer; // the time since the last think
 			thinkTimer = THINK_INTERVAL;
-			UpdateNeeds(scaledDelta);
-			_aiController.Tick(scaledDelta);
+			UpdateNeeds(thinkDelta);
+			_aiController.Tick(thinkDelta);
 			// resolve intent
 			if (!IntentResolver.Resolve(this, out AIIntent intent) || intent.type == AIIntentType.None) {
 				intent = new AIIntent {

@@ -104,7 +104,7 @@ public class ActorView : MonoBehaviour {
 		
 		// mpb
 		renderer.GetPropertyBlock(mpb);
-		mpb.SetColor(ColorProp, GetSpeciesColor()); // handled
+		mpb.SetColor(ColorProp, isHovering ? Color.yellow : GetSpeciesColor()); // handled
 		renderer.SetPropertyBlock(mpb);
 
 		float deltaX = actorPos.x - lastActorPos.x;

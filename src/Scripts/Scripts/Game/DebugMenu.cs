@@ -61,6 +61,7 @@ public class DebugMenu : MonoBehaviour
     private void HandleLog(string logString, string stackTrace, LogType type)
     {
         _logs.Add(new LogEntry { message = logString, type = type });
+        if (_logs.Count > 500) _logs.RemoveAt(0);
     }
 
     private void OnGUI()

@@ -5,6 +5,7 @@ using UnityEngine;
 public class TreeBALLS : MonoBehaviour
 {
     private Coroutine _shakeCoroutine;
+    private Vector3 _originalPos;
 
     public void Shake()
     {
@@ -14,6 +15,7 @@ public class TreeBALLS : MonoBehaviour
         if (_shakeCoroutine != null)
         {
             StopCoroutine(_shakeCoroutine);
+            transform.position = _originalPos; // back from the stopped shake's offset
         }
 
         _shakeCoroutine = StartCoroutine(ShakeCoroutine());
@@ -21,7 +23,7 @@ public class TreeBALLS : MonoBehaviour
 
     private IEnumerator ShakeCoroutine()
     {
-        Vector3 originalPos = transform.position;
+        Vector3 originalPos = _originalPos = transform.position;
         float duration = 0.3f;
         float timer = 0f;
 
