@@ -202,13 +202,6 @@ public class ActorManager : MonoBehaviour
         _eggs.Remove(egg);
     }
     _eggsToRemove.Clear();
-
-    // Merge new eggs
-    if (_eggsToAdd.Count > 0)
-    {
-        _eggs.AddRange(_eggsToAdd);
-        _eggsToAdd.Clear();
-    }
 }
 
     public void RemoveActor(Actor actor)
